@@ -43,7 +43,7 @@ namespace Top2OneNoteAddIn
                 return true;
 
             InkAnalyzer analyzer = new InkAnalyzer();
-            Stream filestream = new FileStream(fd.FileName, FileMode.Open);
+            Stream filestream = new FileStream(fd.FileName, FileMode.Open, FileAccess.Read);
             BinaryReader binaryReader = new BinaryReader(filestream);
             // throw away the first 32 bytes
             byte[] header = new byte[32];
@@ -70,12 +70,12 @@ namespace Top2OneNoteAddIn
                 // The y axis is flipped against 12000 so that it grows downward. A raw value of
                 // 2000 gives (12000-2000)/10 = 1000.
                 double y1 = (12000 - (bytes[2]*256 + bytes[1]))/10.0;
-                // A zero flag ends the stroke. Two zero records in a row still pass an empty
-                // collection to the Stroke constructor.
+                // A zero flag ends the stroke. A zero record with no points before it adds no
+                // stroke, as the Stroke constructor rejects an empty collection.
                 if (bytes[0] == 0) // end of stroke
                 {
-                    Stroke stroke = new Stroke(stylusPoints);
-                    analyzer.AddStroke(stroke);
+                    if (stylusPoints.Count > 0)
+                        analyzer.AddStroke(new Stroke(stylusPoints));
 
                     stylusPoints = new StylusPointCollection();
                     point_before = false;
